@@ -1,0 +1,7 @@
+using UnityEngine;
+
+//Currently unused
+public class LerpMenuColor : MonoBehaviour
+{
+    public NebulaColors nebulaColors;
+}
