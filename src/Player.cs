@@ -161,7 +161,7 @@ public class Player : MonoBehaviour, IPlayerHealth, IPlayerState, IScore
     {
         m_PhotonView = GetComponent<PhotonView>();
         movement = movementPhysicalObject.GetComponent(typeof(MovementInt)) as MovementInt;
-        mouse = movementPhysicalObject.GetComponent(typeof(MouseInt)) as MouseInt;
+        mouse = mousePhysicalObject.GetComponent(typeof(MouseInt)) as MouseInt;
         attacks = attackPhysicalObject.GetComponent(typeof(AttackInt)) as AttackInt;
         score = this;
 
