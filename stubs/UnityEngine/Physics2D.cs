@@ -9,8 +9,7 @@ namespace UnityEngine
     {
         public float mass = 1;
         public float drag;
-        public Vector2 velocity;
-        Vector2 force;
+        Vector2 velocity, force;
 
         public void AddForce(Vector2 force) { this.force += force; }
 
