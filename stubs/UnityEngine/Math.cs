@@ -97,7 +97,6 @@ namespace UnityEngine
         public Color Evaluate(float time)
         {
             time = Mathf.Clamp01(time);
-            if (colorKeys.Length == 0) return Color.white;
             GradientColorKey before = colorKeys[0];
             foreach (GradientColorKey key in colorKeys)
             {

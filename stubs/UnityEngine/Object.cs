@@ -32,9 +32,8 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            obj.destroyed = true;
-            GameObject go = obj as GameObject;
-            if ((object)go == null) { ((Component)obj).gameObject.components.Remove((Component)obj); return; }
+            GameObject go = (GameObject)obj;
+            go.destroyed = true;
             go.transform.parent?.children.Remove(go.transform);
             foreach (Transform child in go.transform.children.ToList()) Destroy(child.gameObject);
             foreach (Component c in go.components) c.destroyed = true;
@@ -43,8 +42,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object obj)
         {
-            GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
-            go.keep = true;
+            ((GameObject)obj).keep = true;
         }
 
         // Components of the given type on active scene objects; prefab assets are not in the scene.
