@@ -10,8 +10,8 @@ public class ColorByID : MonoBehaviour
         PhotonView photonView = GetComponent<PhotonView>();
         SpriteRenderer sprite = GetComponent<SpriteRenderer>();
 
-		// The view ID modulo 1000 gives 0 to 999, divided by 20 gives up to about 50;
-		// Gradient.Evaluate clamps to 0..1, so IDs 20 and above share the end colour.
-		sprite.color = gradient.Evaluate((photonView.viewID % 1000f) / 20f);
+		// The view ID divided by 1000 gives the owner's player ID, divided by 20 gives a step of 0.05 each;
+		// Gradient.Evaluate clamps to 0..1, so player IDs 20 and above share the end colour.
+		sprite.color = gradient.Evaluate((photonView.viewID / 1000f) / 20f);
 	}
 }

@@ -62,6 +62,7 @@ public class PlayerSettings : MonoBehaviour, IColor, IName {
         set
         {
             _color = value;
+            r = _color.r; g = _color.g; b = _color.b;
             //new player's property
             //mesaj tuplu catre serverul photon
             ExitGames.Client.Photon.Hashtable color = new ExitGames.Client.Photon.Hashtable();

@@ -39,12 +39,16 @@ public class ScoreUIPanel : MonoBehaviour {
 
                 //Taking data out of custom properties and applying it to the new player
                 object r, g, b;
-                // The colour is applied only when all three keys exist. Otherwise the row keeps
-                // whatever colour it had before.
+                // The colour is applied only when all three keys exist. Otherwise the row takes
+                // the prefab's colour.
                 if (players[i].customProperties.TryGetValue("ColorR", out r) && players[i].customProperties.TryGetValue("ColorG", out g) && players[i].customProperties.TryGetValue("ColorB", out b))
                 {
                     // The values must be boxed floats for these casts to succeed.
                     instantiatedUIs[i].color = new Color((float)r, ((float)g), (float)b, 1f);
+                }
+                else
+                {
+                    instantiatedUIs[i].color = textPrefab.color;
                 }
 
             }

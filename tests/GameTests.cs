@@ -177,12 +177,12 @@ public class GameTests
         Assert.True(local.maskObj.renderer.enabled);
 
         Player guest = Guest(new Vector3(2, 2, 0));
-        PhotonView view = guest.GetComponent<PhotonView>();
-        Assert.Equal(guest.GetComponent<ColorByID>().gradient.Evaluate(view.viewID % 1000 / 20f), guest.GetComponent<SpriteRenderer>().color);
+        Player second = Guest(new Vector3(-2, 2, 0));
+        Assert.NotEqual(guest.GetComponent<SpriteRenderer>().color, second.GetComponent<SpriteRenderer>().color);
         Application.RunFrame();
         Assert.Equal(new Color(0, 1, 0), guest.GetComponent<SpriteRenderer>().color);
         Assert.False(guest.maskObj.renderer.enabled);
-        Assert.Equal(new[] { PhotonNetwork.player.name, "Guest" }, PhotonNetwork.playerList.Select(player => player.name));
+        Assert.Equal(new[] { PhotonNetwork.player.name, "Guest", "Guest" }, PhotonNetwork.playerList.Select(player => player.name));
     }
 
     [Fact]

@@ -22,6 +22,8 @@ public class PhotonPlayer
     public int ID { get; internal set; }
     public string name;
     public readonly Hashtable customProperties = new Hashtable();
+    // Each client numbers its own views from 1.
+    internal int lastViewID;
 
     internal PhotonPlayer(bool isLocal) { this.isLocal = isLocal; }
 
@@ -67,7 +69,6 @@ public static class PhotonNetwork
 {
     public static readonly PhotonPlayer player = new PhotonPlayer(true);
     static List<PhotonPlayer> room;
-    static int lastViewID;
 
     public static PhotonPlayer[] playerList { get { return room == null ? new PhotonPlayer[0] : room.ToArray(); } }
     public static bool isMasterClient { get { return player.isMasterClient; } }
@@ -95,7 +96,7 @@ public static class PhotonNetwork
     public static bool CreateRoom(string roomName)
     {
         room = new List<PhotonPlayer>();
-        lastViewID = 0;
+        player.lastViewID = 0;
         Join(player);
         Tell("OnJoinedRoom");
         return true;
@@ -131,7 +132,7 @@ public static class PhotonNetwork
             go.transform.rotation = rotation;
             PhotonView view = go.GetComponent<PhotonView>();
             view.owner = owner;
-            view.viewID = owner.ID * 1000 + ++lastViewID;
+            view.viewID = owner.ID * 1000 + ++owner.lastViewID;
         });
     }
 
