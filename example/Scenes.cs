@@ -15,7 +15,7 @@ public static class Scenes
     }
 
     // Level 0
-    public static void Menu()
+    static void Menu()
     {
         PlayerSettings settings = Make("PlayerSettings", null).AddComponent<PlayerSettings>();
         Transform canvas = Make("Canvas", null).transform;
@@ -67,7 +67,7 @@ public static class Scenes
     }
 
     // Level 1
-    public static void Game()
+    static void Game()
     {
         Camera camera = Make("Main Camera", null, 0, 0, -10).AddComponent<Camera>();
         camera.orthographicSize = 8;
@@ -134,7 +134,7 @@ public static class Scenes
     }
 
     // The prefab that PhotonNetwork.Instantiate finds by the name "Player".
-    public static GameObject PlayerPrefab()
+    static GameObject PlayerPrefab()
     {
         GameObject root = Make("Player", null);
         root.AddComponent<PhotonView>();

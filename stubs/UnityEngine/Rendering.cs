@@ -20,17 +20,16 @@ namespace UnityEngine
 
     public class AudioClip : Object { }
 
-    // The getters return copies, as Unity's do.
+    // The vertex and triangle getters return copies, as Unity's do.
     public class Mesh : Object
     {
-        Vector3[] _vertices = new Vector3[0], _normals = new Vector3[0];
+        Vector3[] _vertices = new Vector3[0];
         int[] _triangles = new int[0];
-        Vector2[] _uv = new Vector2[0];
+        public Vector3[] normals;
+        public Vector2[] uv;
 
         public Vector3[] vertices { get { return (Vector3[])_vertices.Clone(); } set { _vertices = (Vector3[])value.Clone(); } }
-        public Vector3[] normals { get { return (Vector3[])_normals.Clone(); } set { _normals = (Vector3[])value.Clone(); } }
         public int[] triangles { get { return (int[])_triangles.Clone(); } set { _triangles = (int[])value.Clone(); } }
-        public Vector2[] uv { get { return (Vector2[])_uv.Clone(); } set { _uv = (Vector2[])value.Clone(); } }
         public void MarkDynamic() { }
     }
 
