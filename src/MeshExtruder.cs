@@ -30,11 +30,11 @@ public class MeshExtruder : MonoBehaviour
         {
             // Each point is pushed away from the viewpoint by extrusion units; the even vertex
             // stays on the wall and the odd one is the far end of the shadow.
-            Vector3 delta = (Vector3)points[i] - (Vector3)direction;
+            Vector3 delta = (Vector3)points[i] - direction;
             delta = delta.normalized;
             Vector3 strechPoint = (Vector3)points[i] + delta * extrusion;
 
-            vertices[i*2] = (Vector3)points[i];
+            vertices[i*2] = points[i];
             vertices[i*2+1] = strechPoint;
         }
 

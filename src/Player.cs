@@ -83,7 +83,7 @@ public class Player : MonoBehaviour, IPlayerHealth, IPlayerState, IScore
     public void Die ()
     {
         //Sets death spartkes and disables them
-        AudioSource audioSource = base.gameObject.GetComponent<AudioSource>();
+        AudioSource audioSource = gameObject.GetComponent<AudioSource>();
         audioSource.PlayOneShot(deathClip);
         ScoreByDeath();
         diedThisRound = true;
@@ -138,7 +138,7 @@ public class Player : MonoBehaviour, IPlayerHealth, IPlayerState, IScore
         ParticleSystem fire = ParticleManager.Instance.blueFlameParticles;
         
         yield return new WaitForSeconds(0.1f);
-        AudioSource audioSource = base.gameObject.GetComponent<AudioSource>();
+        AudioSource audioSource = gameObject.GetComponent<AudioSource>();
         audioSource.PlayOneShot(spawnClip);
         fire.transform.position = this.transform.position;
         fire.Emit((int)fire.emissionRate);
@@ -152,7 +152,7 @@ public class Player : MonoBehaviour, IPlayerHealth, IPlayerState, IScore
     public void DealDamage(int amount)
     {
         Health -= amount;
-        AudioSource audioSource = base.gameObject.GetComponent<AudioSource>();
+        AudioSource audioSource = gameObject.GetComponent<AudioSource>();
         audioSource.PlayOneShot(damageDealth);
     }
 
@@ -173,7 +173,7 @@ public class Player : MonoBehaviour, IPlayerHealth, IPlayerState, IScore
         m_PhotonView.owner.customProperties.TryGetValue("ColorG", out colorGreen);
         object colorBlue;
         m_PhotonView.owner.customProperties.TryGetValue("ColorB", out colorBlue);
-        base.gameObject.GetComponent<SpriteRenderer>().color = new Color((float)colorRed, (float)colorGreen, (float)colorBlue, 1);
+        gameObject.GetComponent<SpriteRenderer>().color = new Color((float)colorRed, (float)colorGreen, (float)colorBlue, 1);
         if (!m_PhotonView.isMine)
         {
             // The mask is rendered only for the local player's own object.
@@ -190,7 +190,7 @@ public class Player : MonoBehaviour, IPlayerHealth, IPlayerState, IScore
         }
 
         
-        movement.Move(base.gameObject);
+        movement.Move(gameObject);
     }
     
     //Retrieves the mouse direction and lets the local player attack
@@ -212,7 +212,7 @@ public class Player : MonoBehaviour, IPlayerHealth, IPlayerState, IScore
     void OnTriggerEnter2D(Collider2D other)
     {
         //Checks if there is a spadk triggered by an attack and not by the player thats on
-        if (other.gameObject.layer == LayerMask.NameToLayer("Attack1Object") && other.transform.gameObject != this.gameObject.gameObject)
+        if (other.gameObject.layer == LayerMask.NameToLayer("Attack1Object") && other.gameObject != this.gameObject)
         {
             //Only handles the collision code on the host machine
             if (!PhotonNetwork.isMasterClient)
@@ -222,7 +222,7 @@ public class Player : MonoBehaviour, IPlayerHealth, IPlayerState, IScore
             //Direction from the player to the attack
             Vector3 dir = other.gameObject.transform.position - this.gameObject.transform.position;
             //Raycast from the the player to the attack
-            RaycastHit2D[] hits = Physics2D.RaycastAll((Vector2)this.gameObject.transform.position, (Vector2)dir, 0.75f);
+            RaycastHit2D[] hits = Physics2D.RaycastAll(this.gameObject.transform.position, dir, 0.75f);
             //Bool to determine if there is something in the way
             bool run = true;
             //Checks for a wall and if the there is a wall sets the bool to block the attack

@@ -75,11 +75,11 @@ public class PlayerAttack : MonoBehaviour, AttackInt {
     public void Attack1(int whichAttack)
     {
         //Only initiates attack if you dont have a defence up
-        if (!base.gameObject.GetComponent<Player>().Defence)
+        if (!gameObject.GetComponent<Player>().Defence)
         {
             attack1CooldownTimer = 0;
             attack1Object[whichAttack].GetComponentInChildren<Collider2D>().enabled = true;
-            AudioSource audioSource = base.gameObject.GetComponent<AudioSource>();
+            AudioSource audioSource = gameObject.GetComponent<AudioSource>();
             audioSource.PlayOneShot(playerAttack);
             attack1Object[whichAttack].GetComponentInChildren<Animator>().SetBool("Attacking", true);
         }
@@ -92,15 +92,15 @@ public class PlayerAttack : MonoBehaviour, AttackInt {
         attack2CooldownTimer = 0;
 
         //Gives you the defence
-        if (base.gameObject.GetComponent<Player>() != null)
+        if (gameObject.GetComponent<Player>() != null)
         {
-            base.gameObject.GetComponent<Player>().Defence = true;
+            gameObject.GetComponent<Player>().Defence = true;
         }
         
         //Sets the object which handles defence activ
         if (!attack2Object[whichAttack].activeInHierarchy)
         {
-            AudioSource audioSource = base.gameObject.GetComponent<AudioSource>();
+            AudioSource audioSource = gameObject.GetComponent<AudioSource>();
             audioSource.PlayOneShot(shieldUp);
             attack2Object[whichAttack].SetActive(true);
         }

@@ -10,7 +10,7 @@ public class PlayerScoreUI : MonoBehaviour  {
     private void Awake()
     {
         // Reads IScore from this same object. It is null if none is attached.
-        score = (this).GetComponent(typeof(IScore)) as IScore;
+        score = GetComponent(typeof(IScore)) as IScore;
         text = GetComponent<Text>();
     }
 

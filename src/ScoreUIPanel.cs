@@ -44,7 +44,7 @@ public class ScoreUIPanel : MonoBehaviour {
                 if (players[i].customProperties.TryGetValue("ColorR", out r) && players[i].customProperties.TryGetValue("ColorG", out g) && players[i].customProperties.TryGetValue("ColorB", out b))
                 {
                     // The values must be boxed floats for these casts to succeed.
-                    instantiatedUIs[i].color = new Color((float)r, ((float)g), (float)b, 1f);
+                    instantiatedUIs[i].color = new Color((float)r, (float)g, (float)b, 1f);
                 }
                 else
                 {
