@@ -325,13 +325,13 @@ public class Player : MonoBehaviour, IPlayerHealth, IPlayerState, IScore
         diedThisRound = false;
         switch (state)
         {
-            case 2:
+            case (int)PlayerState.Die:
                 _state = PlayerState.Die;
                 break;
-            case 0:
+            case (int)PlayerState.Kill:
                 _state = PlayerState.Kill;
                 break;
-            case 1:
+            case (int)PlayerState.Survive:
                 _state = PlayerState.Survive;
                 break;
             default:
