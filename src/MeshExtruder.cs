@@ -40,21 +40,21 @@ public class MeshExtruder : MonoBehaviour
 
         if (debug)
         {
-            string str = string.Empty;
-            string str2 = string.Empty;
+            string vertexText = string.Empty;
+            string triangleText = string.Empty;
 
             foreach (Vector3 v in vertices)
             {
-                str += v.ToString() + " ";
+                vertexText += v.ToString() + " ";
             }
-            print(str);
+            print(vertexText);
 
             for(int i = 0; i < mesh.triangles.Length; i++)
             {
-                str2 += mesh.triangles[i].ToString() + (i % 3 == 2 ? "\n" : " ");
+                triangleText += mesh.triangles[i].ToString() + (i % 3 == 2 ? "\n" : " ");
             }
             print(mesh.triangles.Length);
-            print(str2);
+            print(triangleText);
         }
 
         // The array from mesh.vertices is a copy, so it must be assigned back for the change to
