@@ -61,7 +61,7 @@ public class GameTests
     }
 
     [Fact]
-    public void M1_NameIsTrimmedCutSavedSentAndPreviewed()
+    public void NameIsTrimmedCutSavedSentAndPreviewed()
     {
         Load(0);
         Text preview = Find<NamePreview>().GetComponent<Text>();
@@ -77,7 +77,7 @@ public class GameTests
     }
 
     [Fact]
-    public void M2_SlidersSetTheColourKeepingTheOtherChannels()
+    public void SlidersSetTheColourKeepingTheOtherChannels()
     {
         Load(0);
         PlayerSettings settings = Find<PlayerSettings>();
@@ -98,7 +98,7 @@ public class GameTests
     }
 
     [Fact]
-    public void M3_SavedChoicesAreReadAndSurviveLevelLoads()
+    public void SavedChoicesAreReadAndSurviveLevelLoads()
     {
         Load(0);
         PlayerPrefs.SetString("name", "Bob");
@@ -116,7 +116,7 @@ public class GameTests
     }
 
     [Fact]
-    public void M4_EachMenuButtonOpensItsPanelAndClosesIt()
+    public void EachMenuButtonOpensItsPanelAndClosesIt()
     {
         Load(0);
         MenuManager menu = Find<MenuManager>();
@@ -134,7 +134,7 @@ public class GameTests
     }
 
     [Fact]
-    public void M5_LoadOpensTheMenuOrTheGame()
+    public void LoadOpensTheMenuOrTheGame()
     {
         Load(0);
         Find<LoadLevel>().Load(0);
@@ -145,7 +145,7 @@ public class GameTests
     }
 
     [Fact]
-    public void M6_MenuEffectsRun()
+    public void MenuEffectsRun()
     {
         Load(0);
         Text title = Find<AddRandomLetter>().GetComponent<Text>();
@@ -169,7 +169,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G1_JoiningSpawnsTheLocalPlayerAndASecondPlayer()
+    public void JoiningSpawnsTheLocalPlayerAndASecondPlayer()
     {
         Player local = Play();
         Assert.Contains(local.transform.position, SpawnPoints());
@@ -186,7 +186,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G2_WASDPushThePlayer()
+    public void WASDPushThePlayer()
     {
         Player local = Play();
         foreach (KeyCode[] keys in new[] { new[] { KeyCode.W, KeyCode.D }, new[] { KeyCode.S, KeyCode.A } })
@@ -203,7 +203,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G3_ThePlayerTurnsTowardTheMouse()
+    public void ThePlayerTurnsTowardTheMouse()
     {
         Player local = Play();
         AimAt(local.transform.position + new Vector3(0, 3, 0));
@@ -212,7 +212,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G4_LeftButtonAttacksOnlyOnceTheCooldownHasRun()
+    public void LeftButtonAttacksOnlyOnceTheCooldownHasRun()
     {
         Player local = Play();
         PlayerAttack attack = local.GetComponent<PlayerAttack>();
@@ -234,7 +234,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G5_RightButtonRaisesTheShieldThatHoldsBackAttacks()
+    public void RightButtonRaisesTheShieldThatHoldsBackAttacks()
     {
         Player local = Play();
         PlayerAttack attack = local.GetComponent<PlayerAttack>();
@@ -252,7 +252,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G6_AHitKillsTheOtherPlayerAndScoresTheAttacker()
+    public void AHitKillsTheOtherPlayerAndScoresTheAttacker()
     {
         Player local = Play();
         Player guest = Guest(local.transform.position + new Vector3(1.3f, 0, 0));
@@ -264,7 +264,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G6_AWallOrAShieldStopsTheHitAndTheDieRoleGivesNoPoint()
+    public void AWallOrAShieldStopsTheHitAndTheDieRoleGivesNoPoint()
     {
         Player local = Play();
         // The pillar at the map's centre stands between them.
@@ -290,7 +290,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G7_DeathHidesThePlayerAndRespawnsItAtASpawnPoint()
+    public void DeathHidesThePlayerAndRespawnsItAtASpawnPoint()
     {
         Player local = Play();
         local.State = PlayerState.Die;
@@ -316,7 +316,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G8_TheMasterGivesRolesByTheFrequenciesAndAClientScoresTheRound()
+    public void TheMasterGivesRolesByTheFrequenciesAndAClientScoresTheRound()
     {
         Player local = Play();
         Player guest = Guest(new Vector3(5, 5, 0));
@@ -338,7 +338,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G9_TheScoreboardAndTheLabelShowTheScores()
+    public void TheScoreboardAndTheLabelShowTheScores()
     {
         Player local = Play();
         Guest(new Vector3(5, 5, 0));
@@ -351,7 +351,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G10_TheMissionShowsTheLocalRoleAfterThreeSeconds()
+    public void TheMissionShowsTheLocalRoleAfterThreeSeconds()
     {
         Player local = Play();
         MissionUpdater mission = Find<MissionUpdater>();
@@ -369,7 +369,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G11_EachWallPathCastsAShadowAwayFromTheLocalPlayer()
+    public void EachWallPathCastsAShadowAwayFromTheLocalPlayer()
     {
         Player local = Play();
         Application.Run(0.1f);
@@ -386,7 +386,7 @@ public class GameTests
     }
 
     [Fact]
-    public void G12_OneSharedInstanceOfEachParticleSystem()
+    public void OneSharedInstanceOfEachParticleSystem()
     {
         Play();
         ParticleManager manager = ParticleManager.Instance;
