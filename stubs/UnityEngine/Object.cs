@@ -68,7 +68,6 @@ namespace UnityEngine
             scene.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
         public bool activeSelf { get { return active; } }
